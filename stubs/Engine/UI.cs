@@ -1,0 +1,113 @@
+// Stand-in for Unity's uGUI components (UnityEngine.UI) and CanvasGroup: data holders that live on
+// a RectTransform; nothing is drawn. Button.onClick runs when clicked while interactable,
+// Slider.value clamps and raises onValueChanged, ScrollRect raises onValueChanged when moved.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
+    }
+
+    public abstract class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite { get; set; }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public virtual string text { get; set; } = "";
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public Transition transition { get; set; } = Transition.ColorTint;
+        public bool interactable { get; set; } = true;
+
+        // Interactable, and no CanvasGroup above (or on) it turns interaction off.
+        public virtual bool IsInteractable()
+        {
+            if (!interactable) return false;
+            for (var t = transform; t != null; t = t.parent)
+                foreach (var g in t.gameObject.GetComponents<CanvasGroup>())
+                    if (g.enabled && !g.interactable) return false;
+            return true;
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (enabled && gameObject.activeInHierarchy && IsInteractable()) onClick.Invoke();
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        float min, max = 1f, val;
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public float minValue { get => min; set { min = value; this.value = val; } }
+        public float maxValue { get => max; set { max = value; this.value = val; } }
+        public virtual float value
+        {
+            get => val;
+            set
+            {
+                float v = Mathf.Clamp(value, min, max);
+                if (v == val) return;
+                val = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
+        Vector2 pos;
+        public RectTransform content { get; set; }
+        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+        public Vector2 normalizedPosition
+        {
+            get => pos;
+            set { if (value == pos) return; pos = value; onValueChanged.Invoke(value); }
+        }
+        public float horizontalNormalizedPosition { get => pos.x; set => normalizedPosition = new Vector2(value, pos.y); }
+        public float verticalNormalizedPosition { get => pos.y; set => normalizedPosition = new Vector2(pos.x, value); }
+    }
+
+    public class GridLayoutGroup : UIBehaviour
+    {
+        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
+    }
+
+    public class AspectRatioFitter : UIBehaviour
+    {
+        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
+        public AspectMode aspectMode { get; set; }
+        public float aspectRatio { get; set; } = 1f;
+    }
+
+    public class Outline : UIBehaviour { }
+}
