@@ -75,8 +75,8 @@ public class ShopItemScript : MonoBehaviour
 
     public void dressItem()
     {
-        // Only items stored under the "Wear" + itemID key as "bought" can be worn.
-        if (PlayerPrefs.GetString("Wear" + this.itemID) != "bought") return;
+        // Only items that ItemsInfo.BuyItem recorded as bought can be worn.
+        if (!AllXmlParameters.itemsInfo.GetItemParameters(this.itemID).isBought) return;
         string itemID = PlayerStickmanProfile.GetItemID(bodyPart).Equals(this.itemID) ? string.Empty : this.itemID;
         if (OnWearItem != null) OnWearItem(bodyPart, itemID);
     }

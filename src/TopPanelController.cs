@@ -241,12 +241,12 @@ public class TopPanelController : MonoBehaviour {
     /// crystals in its own currency. The compare is strict: an item priced 100 with exactly 100
     /// gold does not count.
     /// </summary>
-    bool canBuyWear() {
+    public static bool canBuyWear() {
         ItemParameters[] items = AllXmlParameters.itemsInfo.GetAllItems(new ItemType[] { ItemType.Weapon, ItemType.Shield, ItemType.Chestguard, ItemType.Helmet, ItemType.Boots }, true, true);
 
         foreach (var item in items) {
-            // A bought item is stored in PlayerPrefs as "Wear" + id set to "bought".
-            if (PlayerPrefs.GetString("Wear" + item.id) != "bought") {
+            // A bought item is the one ItemsInfo.BuyItem recorded.
+            if (!item.isBought) {
                 if ((PlayerStickmanProfile.Gold > item.price && item.valueType == ValueType.Gold)
                 || (PlayerStickmanProfile.Crystal > item.price && item.valueType == ValueType.Crystal)) {
                     return true;

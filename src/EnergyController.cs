@@ -1,0 +1,154 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The player's energy: one is spent to play a level, and while it is below maxEnergy one comes
+/// back every energyInterval seconds, also for the time the game was closed. Made on first use
+/// and kept across scenes.
+/// </summary>
+public class EnergyController : MonoBehaviour
+{
+    const string energyKey = "stickman_energy";
+    const string timeLeftKey = "stickman_energyTimeLeft";
+    const string savedAtKey = "stickman_energySavedAt";
+
+    public int maxEnergy = 5;
+    public float energyInterval = 300f;
+
+    public event Action<int> OnChangeEnergyEvent;
+    public event Action<bool> OnChangeTimerEnable;
+    public event Action<int> OnChangeTimerIntValue;
+    public event Action<bool> OnInfinityEnergyEnabled;
+
+    public bool timerLaunched { get; private set; }
+
+    private int energy;
+    private float timeLeft;
+
+    private static EnergyController _instance;
+    public static EnergyController instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                GameObject go = new GameObject("EnergyController");
+                DontDestroyOnLoad(go);
+                _instance = go.AddComponent<EnergyController>();
+            }
+            return _instance;
+        }
+    }
+
+    void Awake()
+    {
+        energy = PlayerPrefs.GetInt(energyKey, maxEnergy);
+        timeLeft = PlayerPrefs.GetFloat(timeLeftKey, energyInterval);
+        timerLaunched = energy < maxEnergy && !GetIsInfinityEnergy();
+        // Energy regained while the game was closed.
+        if (PlayerPrefs.HasKey(savedAtKey))
+        {
+            DateTime savedAt = DateTime.Parse(PlayerPrefs.GetString(savedAtKey), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+            Tick((float)(DateTime.UtcNow - savedAt).TotalSeconds);
+        }
+        Save();
+    }
+
+    void Update()
+    {
+        Tick(Time.unscaledDeltaTime);
+    }
+
+    /// <summary>
+    /// Counts the timer down by the given seconds, giving back one energy each interval.
+    /// </summary>
+    void Tick(float seconds)
+    {
+        if (energy >= maxEnergy || GetIsInfinityEnergy())
+        {
+            return;
+        }
+        int shownSeconds = Mathf.CeilToInt(timeLeft);
+        timeLeft -= seconds;
+        while (timeLeft <= 0 && energy < maxEnergy)
+        {
+            timeLeft += energyInterval;
+            SetEnergy(energy + 1);
+        }
+        if (energy >= maxEnergy)
+        {
+            timeLeft = energyInterval;
+        }
+        else if (Mathf.CeilToInt(timeLeft) != shownSeconds && OnChangeTimerIntValue != null)
+        {
+            OnChangeTimerIntValue(Mathf.CeilToInt(timeLeft));
+        }
+        PlayerPrefs.SetFloat(timeLeftKey, timeLeft);
+        PlayerPrefs.SetString(savedAtKey, DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture));
+    }
+
+    public int GetEnergy()
+    {
+        return energy;
+    }
+
+    public bool allowPlay
+    {
+        get { return GetIsInfinityEnergy() || energy > 0; }
+    }
+
+    /// <summary>
+    /// Energy is infinite only in unlocked builds.
+    /// </summary>
+    public bool GetIsInfinityEnergy()
+    {
+        return AMConfigsParser.AMParseJsonConfig.GetAMBuildParams().unlock;
+    }
+
+    public float GetTimeToSpawnEnergy()
+    {
+        return timerLaunched ? timeLeft : 0;
+    }
+
+    public void AddEnergy(int value)
+    {
+        SetEnergy(energy + value);
+    }
+
+    /// <summary>
+    /// Spends the energy of one level.
+    /// </summary>
+    public void SpendEnergy()
+    {
+        if (!GetIsInfinityEnergy())
+        {
+            SetEnergy(energy - 1);
+        }
+    }
+
+    void SetEnergy(int value)
+    {
+        energy = value;
+        bool launched = energy < maxEnergy && !GetIsInfinityEnergy();
+        if (launched && !timerLaunched)
+        {
+            timeLeft = energyInterval;
+        }
+        Save();
+        if (OnChangeEnergyEvent != null) OnChangeEnergyEvent(energy);
+        if (launched != timerLaunched)
+        {
+            timerLaunched = launched;
+            if (OnChangeTimerEnable != null) OnChangeTimerEnable(launched);
+        }
+    }
+
+    void Save()
+    {
+        PlayerPrefs.SetInt(energyKey, energy);
+        PlayerPrefs.SetFloat(timeLeftKey, timeLeft);
+        PlayerPrefs.SetString(savedAtKey, DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture));
+        PlayerPrefs.Save();
+    }
+}

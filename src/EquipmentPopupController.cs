@@ -1,0 +1,6 @@
+/// <summary>
+/// The popup of one equipment slot.
+/// </summary>
+public class EquipmentPopupController : PopupPanel
+{
+}
