@@ -58,6 +58,9 @@ public static partial class Scenes
         top.rewardButton = Button("Reward", panel.transform, top.RewardButtonHandler);
         top.equipBadge = Image("EquipBadge", top.equipmentButtonImage).gameObject;
         Labels(panel, top);
+        Image avatar = Image("Avatar", panel.transform, Sprite("avatar_default"));
+        avatar.gameObject.AddComponent<AspectRatioFitter>();
+        avatar.gameObject.AddComponent<AvatarScript>().defaultSprite = avatar.sprite;
         return top;
     }
 

@@ -41,6 +41,7 @@ public class Menu : Main
             if (loadGameAtFirstLaunch && BaseProfile.instance.firstLaunch)
             {
                 Debug.Log("first launch, loading Game");
+                BaseProfile.instance.firstLaunch = false;
 
                 LevelManager.instance.currentLevel = 0;
                 LoadSceneS(gameScene);
