@@ -61,7 +61,7 @@ namespace UnityEngine
         public static bool Click(GameObject go)
         {
             if (!go || !go.activeInHierarchy) return false;
-            var e = new PointerEventData(EventSystem.current) { position = ScreenPos(go), pointerPress = go };
+            var e = new PointerEventData(EventSystem.current) { position = ScreenPos(go) };
             bool took = false;
             foreach (var h in Handlers<IPointerDownHandler>(go)) { h.OnPointerDown(e); took = true; }
             foreach (var h in Handlers<IPointerUpHandler>(go)) { h.OnPointerUp(e); took = true; }
@@ -76,7 +76,7 @@ namespace UnityEngine
         // Drags go onto target: OnBeginDrag, the pointer moves to target, OnDrag, OnDrop on target, OnEndDrag.
         public static void Drag(GameObject go, GameObject target)
         {
-            var e = new PointerEventData(EventSystem.current) { position = Input.pointer, pointerDrag = go };
+            var e = new PointerEventData(EventSystem.current) { position = Input.pointer };
             foreach (var h in Handlers<IBeginDragHandler>(go)) h.OnBeginDrag(e);
             if (target) { Input.pointer = ScreenPos(target); e.position = Input.pointer; }
             foreach (var h in Handlers<IDragHandler>(go)) h.OnDrag(e);

@@ -1,6 +1,8 @@
 // Stand-in for Unity's Input and KeyCode: key and mouse-button state comes from the host
 // (EngineHost.KeyDown/KeyUp/PointerDown/PointerUp/PointerMove); it is taken at the start of each
-// frame, and the Down/Up edges last exactly that frame. Mouse buttons are KeyCode.Mouse0..Mouse2.
+// frame, and the Down/Up edges last exactly that frame (a press and release between two frames
+// still shows as down for one frame). Mouse buttons are KeyCode.Mouse0..Mouse2. mousePosition
+// follows the host's pointer at once.
 using System.Collections.Generic;
 using System.Linq;
 

@@ -199,7 +199,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (!mb.gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
                 return null;
             }
             var co = new Coroutine { owner = mb, root = routine };
@@ -224,7 +224,16 @@ namespace UnityEngine
                 bool more;
                 try { more = top.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); co.done = true; return; }
-                if (!more) { co.stack.Pop(); if (co.stack.Count == 0) co.done = true; continue; }
+                if (!more)
+                {
+                    co.stack.Pop();
+                    if (co.stack.Count > 0) continue;
+                    co.done = true;
+                    // Coroutines waiting on this one go on in the same frame.
+                    foreach (var p in Coroutines.ToArray())
+                        if (!p.done && p.wait == co && frameCount > p.frame) Step(p);
+                    return;
+                }
                 var y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.wait = y;
@@ -284,11 +293,8 @@ namespace UnityEngine
     {
         static void Write(string kind, object message) => Console.Error.WriteLine("[" + kind + "] " + (message ?? "Null"));
         public static void Log(object message) => Write("Log", message);
-        public static void Log(object message, Object context) => Write("Log", message);
         public static void LogWarning(object message) => Write("Warning", message);
-        public static void LogWarning(object message, Object context) => Write("Warning", message);
         public static void LogError(object message) => Write("Error", message);
-        public static void LogError(object message, Object context) => Write("Error", message);
         public static void LogException(Exception exception) => Write("Exception", exception);
     }
 }

@@ -24,11 +24,12 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.QueueDestroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.QueueDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go) go.transform.root.gameObject._keep = true;
+            if (!go) return;
+            if (go.transform._parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else go._keep = true;
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
@@ -79,7 +80,6 @@ namespace UnityEngine
             _activeSelf = value;
             Engine.Refresh(this);
         }
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -125,6 +125,8 @@ namespace UnityEngine
                 if (includeInactive || go.activeInHierarchy) list.AddRange(go._components.OfType<T>());
             return list.ToArray();
         }
+        // Calls the named method on every MonoBehaviour of an active object (the physics' messages too).
+        public void SendMessage(string methodName, object value) => Engine.Message(this, methodName, value);
         public T GetComponentInParent<T>()
         {
             for (var t = _transform; t != null; t = t._parent)
@@ -134,7 +136,6 @@ namespace UnityEngine
             }
             return default;
         }
-        public void SendMessage(string methodName, object value = null) => Engine.Message(this, methodName, value);
     }
 
     public class Component : Object
@@ -153,7 +154,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => _go.GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => _go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => _go.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => _go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -181,8 +181,8 @@ namespace UnityEngine
             if (!gameObject.activeInHierarchy) StopAllCoroutines();
         }
 
+        public static void print(object message) => Debug.Log(message);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);

@@ -1,7 +1,8 @@
 // Stand-in for Unity's scene loading (SceneManager, Scene, Application.LoadLevel/LoadLevelAsync,
 // AsyncOperation) and Application: scenes are builders the host registered by name; a load
 // happens at the end of the frame (roots not kept by DontDestroyOnLoad are destroyed, the active
-// scene changes, the builder runs). Async loads report progress 0.3, 0.6, 0.9 over three frames.
+// scene changes, the builder runs). Async loads report progress 0.3, 0.6, 0.9 over three frames, then load
+// at the end of the fourth.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,7 +42,7 @@ namespace UnityEngine
             {
                 op.frames++;
                 op.progress = Math.Min(0.9f, 0.3f * op.frames);
-                if (op.frames >= 3 && op.allowSceneActivation)
+                if (op.frames > 3)
                 {
                     loads.Remove(op);
                     pendingScene = null;
@@ -65,7 +66,6 @@ namespace UnityEngine
         internal int frames;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
@@ -93,7 +93,7 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
         public static void LoadScene(string sceneName) => Engine.RequestLoad(sceneName);
-        public static AsyncOperation LoadSceneAsync(string sceneName)
+        internal static AsyncOperation LoadSceneAsync(string sceneName)
         {
             if (sceneName == null || !Engine.Scenes.ContainsKey(sceneName)) { Engine.RequestLoad(sceneName); return null; }
             var op = new AsyncOperation { scene = sceneName };

@@ -48,8 +48,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => _lr.eulerAngles; set => _lr = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? _ls : Vector3.Scale(_parent.lossyScale, _ls);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -61,46 +59,30 @@ namespace UnityEngine
             Vector3 inParent = _parent == null ? w : _parent.InverseTransformPoint(w);
             return Div(Quaternion.Inverse(_lr) * (inParent - _lp), _ls);
         }
+        public void Rotate(Vector3 eulers) => _lr = _lr * Quaternion.Euler(eulers);
         public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
         public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (var part in path.Split('/'))
-            {
-                t = t._children.Find(c => c.name == part);
-                if (t == null) return null;
-            }
-            return t;
-        }
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            _parent._children.Remove(this);
-            _parent._children.Insert(Math.Max(0, Math.Min(index, _parent._children.Count)), this);
-        }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
     }
 
     public sealed class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
         internal Vector2 _size = new Vector2(100, 100), _pivot = new Vector2(0.5f, 0.5f);
-        internal Vector2 _amin = new Vector2(0.5f, 0.5f), _amax = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector2 sizeDelta { get => _size; set => _size = value; }
         public Vector2 pivot { get => _pivot; set => _pivot = value; }
-        public Vector2 anchorMin { get => _amin; set => _amin = value; }
-        public Vector2 anchorMax { get => _amax; set => _amax = value; }
         public Rect rect => new Rect(-_pivot.x * _size.x, -_pivot.y * _size.y, _size.x, _size.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        // Bottom-left, top-left, top-right, bottom-right corners of rect in world space.
+        public void GetWorldCorners(Vector3[] corners)
         {
-            if (axis == Axis.Horizontal) _size.x = size; else _size.y = size;
+            Rect r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
         }
     }
 }

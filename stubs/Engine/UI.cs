@@ -21,6 +21,7 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
+        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -40,6 +41,7 @@ namespace UnityEngine.UI
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
         public Transition transition { get; set; } = Transition.ColorTint;
         public bool interactable { get; set; } = true;
+        public Image image { get; set; }
 
         // Interactable, and no CanvasGroup above (or on) it turns interaction off.
         public virtual bool IsInteractable()
@@ -86,7 +88,6 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         Vector2 pos;
-        public RectTransform content { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
         public Vector2 normalizedPosition
         {
