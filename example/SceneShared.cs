@@ -103,9 +103,12 @@ public static partial class Scenes
         sound.MusicOn = Sprite("music_on");
         sound.MusicOff = Sprite("music_off");
         sound.SoundSlider = Slider("SoundSlider", settings);
+        settings.transform.position = new Vector3(640, 360, 0);
         sound.SoundSlider.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
+        sound.SoundSlider.transform.localPosition = new Vector3(0, 40, 0);
         sound.MusicSlider = Slider("MusicSlider", settings);
         sound.MusicSlider.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
+        sound.MusicSlider.transform.localPosition = new Vector3(0, -40, 0);
         sound.SoundButton = Button("SoundButton", settings, sound.SoundButtonClick, sound.SoundOn);
         sound.MusicButton = Button("MusicButton", settings, sound.MusicButtonClick, sound.MusicOn);
         Button("Close", settings, settings.ClosePanel);

@@ -141,6 +141,7 @@ public class EnergyController : MonoBehaviour
         {
             timerLaunched = launched;
             if (OnChangeTimerEnable != null) OnChangeTimerEnable(launched);
+            if (launched && OnChangeTimerIntValue != null) OnChangeTimerIntValue(Mathf.CeilToInt(timeLeft));
         }
     }
 

@@ -86,6 +86,7 @@ public class StickmanShopPopup : PopupPanel
     void InitItem(ShopItemScript itemScript, ItemParameters item)
     {
         itemButtons[item.id] = itemScript;
+        itemScript.name = item.id;
         Sprite icon = Resources.Load<Sprite>(AllXmlParameters.itemsInfo.GetIconPath(item));
         string id = item.id;
         itemScript.Init(id, item.price, item.itemType, GetClassSprite(item.itemClass), GetValueSprite(item.valueType), icon, () => BuyItem(id));

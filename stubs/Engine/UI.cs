@@ -1,6 +1,7 @@
 // Stand-in for Unity's uGUI components (UnityEngine.UI) and CanvasGroup: data holders that live on
 // a RectTransform; nothing is drawn. Button.onClick runs when clicked while interactable,
-// Slider.value clamps and raises onValueChanged, ScrollRect raises onValueChanged when moved.
+// Slider.value clamps and raises onValueChanged, ScrollRect raises onValueChanged when moved
+// (set or dragged).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -64,7 +65,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         float min, max = 1f, val;
@@ -82,12 +83,31 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
+        // Dragging sets the value where the pointer stands along the slider's width.
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (!IsInteractable()) return;
+            RectTransform rt = (RectTransform)transform;
+            float left = rt.position.x + rt.rect.xMin * rt.lossyScale.x;
+            value = Mathf.Lerp(min, max, (eventData.position.x - left) / (rt.rect.width * rt.lossyScale.x));
+        }
     }
 
-    public class ScrollRect : UIBehaviour
+    // Dragging moves the content with the pointer; the content is taken as twice the view's size,
+    // so a drag across the whole view goes from one end to the other (clamped).
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
-        Vector2 pos;
+        Vector2 pos, dragStart, dragPointer;
+        public bool horizontal { get; set; } = true;
+        public bool vertical { get; set; } = true;
+        public void OnBeginDrag(PointerEventData e) { dragStart = pos; dragPointer = e.position; }
+        public void OnDrag(PointerEventData e)
+        {
+            Vector2 size = ((RectTransform)transform).sizeDelta, d = e.position - dragPointer;
+            normalizedPosition = new Vector2(horizontal ? Mathf.Clamp01(dragStart.x - d.x / size.x) : pos.x,
+                vertical ? Mathf.Clamp01(dragStart.y - d.y / size.y) : pos.y);
+        }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
         public Vector2 normalizedPosition
         {
