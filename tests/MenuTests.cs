@@ -106,3 +106,42 @@ public class MenuTests : GameTest
         Assert.True(Find("Game/TopPanel/Back").activeSelf);
     }
 }
+
+public class MenuPiecesTests : GameTest
+{
+    [Fact]
+    public void StickmenSlideInAndTheMusicAndBannerStayAcrossScenes()
+    {
+        Play("Menu");
+        Assert.Equal(-200, Find("Menu/Stickmen/LeftStickman").transform.position.x);
+        Run("wait 1.5");
+        Assert.Equal(400, Find("Menu/Stickmen/LeftStickman").transform.position.x, 1);
+        Assert.Equal(880, Find("Menu/Stickmen/RightStickman").transform.position.x, 1);
+
+        NTMusic music = NTMusic.instance;
+        TimerBanner banner = TimerBanner.instance;
+        BaseProfile.instance.firstLaunch = false;
+        Run("click Menu/Play", "wait 1", "click Levels/TopPanel/Home", "wait 1");
+        Assert.Same(music, NTMusic.instance);
+        Assert.True(NTMusic.playing);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<NTMusic>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<TimerBanner>());
+        Assert.NotNull(TimerBanner.instance);
+        Assert.NotSame(banner, TimerBanner.instance);
+    }
+
+    [Fact]
+    public void PushNotificationTextOnceSent()
+    {
+        Play("Menu");
+        Assert.Null(PushNotificationsWrapper.lastPushNoteText);
+        GameObject test = new GameObject("TestPush");
+        test.SetActive(false);
+        test.AddComponent<PushNotificationsWrapper>().test = true;
+        UnityEngine.Object.Destroy(Find("Menu/PushNotifications"));
+        test.SetActive(true);
+        Run("wait 181");
+        string[] lines = Resources.Load<TextAsset>("notification").text.Split('\n');
+        Assert.Contains(PushNotificationsWrapper.lastPushNoteText, lines);
+    }
+}
