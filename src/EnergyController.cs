@@ -80,12 +80,11 @@ public class EnergyController : MonoBehaviour
         {
             timeLeft = energyInterval;
         }
-        else if (Mathf.CeilToInt(timeLeft) != shownSeconds && OnChangeTimerIntValue != null)
+        else if (Mathf.CeilToInt(timeLeft) != shownSeconds)
         {
-            OnChangeTimerIntValue(Mathf.CeilToInt(timeLeft));
+            Remember();
+            if (OnChangeTimerIntValue != null) OnChangeTimerIntValue(Mathf.CeilToInt(timeLeft));
         }
-        PlayerPrefs.SetFloat(timeLeftKey, timeLeft);
-        PlayerPrefs.SetString(savedAtKey, DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture));
     }
 
     public int GetEnergy()
@@ -145,11 +144,19 @@ public class EnergyController : MonoBehaviour
         }
     }
 
-    void Save()
+    /// <summary>
+    /// Keeps the energy and the timer with the time they were taken, for the time the game is closed.
+    /// </summary>
+    void Remember()
     {
         PlayerPrefs.SetInt(energyKey, energy);
         PlayerPrefs.SetFloat(timeLeftKey, timeLeft);
         PlayerPrefs.SetString(savedAtKey, DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture));
+    }
+
+    void Save()
+    {
+        Remember();
         PlayerPrefs.Save();
     }
 }
