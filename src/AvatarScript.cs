@@ -13,7 +13,7 @@ public class AvatarScript : MonoBehaviour
 
 	void Start ()
     {
-	    
+	    ChangeTexture(EquipmentScene.GetAvatar());
 	}
 
     public void Init()

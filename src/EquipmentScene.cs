@@ -29,6 +29,8 @@ public class EquipmentScene : StickmanMain
     public Image backgroundImage;
     public Image dollFrame;
 
+    string sceneToLoadOnEntry;
+
     public void playLastPassedLevel()
     {
         if (EnergyController.instance.allowPlay)
@@ -46,6 +48,7 @@ public class EquipmentScene : StickmanMain
     protected override void Start()
     {
         base.Start();
+        sceneToLoadOnEntry = Main.sceneToLoad;
         // Fresh back-action list for this scene; Back returns to LastSceneName.
         Main.CreateActionList();
         Main.AddBackAction(new Action(() =>
@@ -128,6 +131,19 @@ public class EquipmentScene : StickmanMain
         healthView.UpdateParameter(oldStickmanParameters.maxHealth, newStickmanParameters.maxHealth);
         speedView.UpdateParameter(oldStickmanParameters.maxSpeed, newStickmanParameters.maxSpeed);
         blockView.UpdateParameter(oldStickmanParameters.block, newStickmanParameters.block);
+    }
+
+    /// <summary>
+    /// Every way out names its scene in Main.sceneToLoad, and the load comes at the frame's end, so
+    /// the avatar is taken here while the doll and the camera are still whole.
+    /// </summary>
+    void LateUpdate()
+    {
+        if (Main.sceneToLoad != sceneToLoadOnEntry)
+        {
+            sceneToLoadOnEntry = Main.sceneToLoad;
+            MakeAvatar(Camera.main, avatarFrame);
+        }
     }
 
     void MakeAvatar(Camera camera, RectTransform rect)
