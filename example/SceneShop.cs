@@ -95,7 +95,8 @@ public static partial class Scenes
         cell.price = Label("Amount", cell.priceObject.transform);
         cell.boughtMark = Image("Bought", cell).gameObject;
         cell.buyButton = Button("Buy", cell);
-        cell.wearButton = Button("Wear", cell);
+        // Only a bought item shows its wear button.
+        cell.wearButton = Button("Wear", cell.boughtMark.transform);
         cell.infoButton = Button("Info", cell);
         return cell;
     }

@@ -42,7 +42,7 @@ public class EquipmentTests : GameTest
     {
         PlayerStickmanProfile.AddGold(700);
         Play("Equipment", "click Equipment/Slots/RightHand", "click " + Grid + "knife/Buy", "click " + Grid + "sword/Buy",
-            "click " + Grid + "knife/Wear",
+            "click " + Grid + "knife/Bought/Wear",
             "click Equipment/Slots/LeftHand", "click " + Grid + "wooden_shield/Buy",
             "click Equipment/Slots/Head", "click " + Grid + "cap/Buy", "click Equipment/Shop/Close");
 
@@ -60,8 +60,8 @@ public class EquipmentTests : GameTest
         Assert.Contains("Head image=back_bronze\n    Icon image=cap", slots);
         Assert.Equal(new[] { "12 +2", "8 +3", "6 +1", "4 " }, new[] { Stat("Attack"), Stat("Defence"), Stat("Block"), Stat("Speed") });
         // The sword's row is free to wear again, the knife's is marked worn.
-        Assert.True(Find<Button>(Grid + "sword/Wear").interactable);
-        Assert.False(Find<Button>(Grid + "knife/Wear").interactable);
+        Assert.True(Find<Button>(Grid + "sword/Bought/Wear").interactable);
+        Assert.False(Find<Button>(Grid + "knife/Bought/Wear").interactable);
     }
 
     [Fact]
@@ -71,14 +71,14 @@ public class EquipmentTests : GameTest
         Play("Equipment", "click Equipment/Slots/Head");
         // The worn row's wear button is not interactable, so a click does nothing; its handler
         // is what takes the item off.
-        Assert.Contains("nothing to click", Run("click " + Grid + "cap/Wear"));
-        Find<Button>(Grid + "cap/Wear").onClick.Invoke();
+        Assert.Contains("nothing to click", Run("click " + Grid + "cap/Bought/Wear"));
+        Find<Button>(Grid + "cap/Bought/Wear").onClick.Invoke();
 
         Assert.Equal("", PlayerStickmanProfile.HelmetId);
         Assert.False(Shown("Helmet"));
         Assert.Contains("Head image=empty_head\n    Icon image=cap (disabled)", Run("show Equipment/Slots").Replace("\r", ""));
         Assert.Equal("5 -1", Stat("Defence"));
-        Assert.True(Find<Button>(Grid + "cap/Wear").interactable);
+        Assert.True(Find<Button>(Grid + "cap/Bought/Wear").interactable);
     }
 
     [Fact]
@@ -137,7 +137,7 @@ public class EquipmentTests : GameTest
         AllXmlParameters.itemsInfo.BuyItem("golden_boots");
         Play("Equipment");
         Assert.Equal("0 ", Stat("Speed"));
-        Run("click Equipment/Slots/Legs", "click " + Grid + "golden_boots/Wear");
+        Run("click Equipment/Slots/Legs", "click " + Grid + "golden_boots/Bought/Wear");
         Assert.Equal("3 +3", Stat("Speed"));
     }
 
@@ -151,7 +151,7 @@ public class EquipmentTests : GameTest
         Assert.False(Shown("Shield"));
         Assert.Contains("LeftWeapon image=knife at", Run("show Equipment/AvatarFrame/Doll"));
 
-        Run("click Equipment/Slots/LeftHand", "click " + Grid + "iron_shield/Wear");
+        Run("click Equipment/Slots/LeftHand", "click " + Grid + "iron_shield/Bought/Wear");
         Assert.False(Shown("LeftWeapon"));
         Assert.True(Shown("Shield"));
         Assert.Contains("Shield image=iron_shield at", Run("show Equipment/AvatarFrame/Doll"));

@@ -21,7 +21,7 @@ public abstract class GameTest
         }
         EngineHost.Frame();
         EngineHost.Reset();
-        EngineHost.PrefsFile = Path.Combine(Path.GetTempPath(), "stickman-tests.prefs");
+        EngineHost.PrefsFile = Path.Combine(Path.GetTempPath(), "stickman-tests-" + Environment.ProcessId + ".prefs");
         PlayerPrefs.DeleteAll();
         Main.CreateActionList();
         LevelManager.instance.levelsTotal = -1;
