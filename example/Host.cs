@@ -155,6 +155,8 @@ public class Host
         if (sprite != null)
         {
             line.Append(" sprite=").Append(sprite.sprite != null ? sprite.sprite.name : "none");
+            Sprite shown = sprite.sprite;
+            if (shown != null && shown.texture != null && (string.IsNullOrEmpty(shown.name) || shown.rect.width != shown.texture.width || shown.rect.height != shown.texture.height)) line.Append(" rect=").Append(Number(shown.rect.width)).Append('x').Append(Number(shown.rect.height));
             if (!sprite.enabled) line.Append(" (disabled)");
         }
         Graphic graphic = (Graphic)text ?? image;

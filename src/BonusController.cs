@@ -176,4 +176,14 @@ public class BonusController : MonoBehaviour
             StickmanShopPopup.instance.openShieldPanel();
         }
     }
+
+    public void ClickSuperArm()
+    {
+        FightersController.instance.playerRagdollController.startarm();
+    }
+
+    public void ClickSuperLeg()
+    {
+        FightersController.instance.playerRagdollController.startleg();
+    }
 }

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// The fight's shared sounds: fist and foot loops of the super attacks (and their hits), and the heal.
+/// </summary>
 public class GameVaraibles : MonoBehaviour
 {
     public static GameVaraibles instance;
@@ -8,5 +11,8 @@ public class GameVaraibles : MonoBehaviour
     public NTSound FootSound;
     public NTSound HealSound;
 
-    void Awake() { throw new System.NotImplementedException("The fight (issue 9)"); }
+    void Awake()
+    {
+        instance = this;
+    }
 }

@@ -313,11 +313,12 @@ public class RagdollController : MonoBehaviour
 			return _isRageMode;
 		}
 		set{
-			// Unlike the shield, rage sets no timer here, so currentRageTimer keeps counting down
-			// from its last value and is never restored to rageTime.
 			_isRageMode = value;
 			foreach(var sr in sr_power)
 				sr.enabled = _isRageMode;
+			// Each activation restarts the rage countdown at rageTime (5 seconds), as the shield's.
+			if(value)
+				currentRageTimer = rageTime;
 		}
 	}
 
