@@ -14,13 +14,7 @@ public abstract class GameTest
 
     protected GameTest()
     {
-        // Earlier scenes go with their OnDisable/OnDestroy messages, so static listeners let go.
-        foreach (GameObject root in EngineHost.GetRootObjects())
-        {
-            UnityEngine.Object.Destroy(root);
-        }
-        EngineHost.Frame();
-        EngineHost.Reset();
+        EndRun();
         EngineHost.PrefsFile = Path.Combine(Path.GetTempPath(), "stickman-tests-" + Environment.ProcessId + ".prefs");
         PlayerPrefs.DeleteAll();
         Main.CreateActionList();
@@ -30,6 +24,21 @@ public abstract class GameTest
         SetStatic(typeof(StickmanLevelManager), "levelStars", new int[StickmanLevelManager.CountLevels()]);
         Scenes.RegisterAll();
         host = new Host(output);
+    }
+
+    /// <summary>
+    /// Ends a run of the game as quitting would: earlier scenes go with their OnDisable/OnDestroy
+    /// messages, so static listeners let go; PlayerPrefs are read again from their file.
+    /// </summary>
+    protected static void EndRun()
+    {
+        foreach (GameObject root in EngineHost.GetRootObjects())
+        {
+            UnityEngine.Object.Destroy(root);
+        }
+        EngineHost.Frame();
+        PlayerPrefs.Save();
+        EngineHost.Reset();
     }
 
     static void SetStatic(Type type, string field, object value)

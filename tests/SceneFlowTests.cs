@@ -69,7 +69,7 @@ public class SceneFlowTests : GameTest
         Assert.Equal(0.75f, Find<AudioSource>("Music").volume);
 
         // A new run of the host reads the saved values.
-        EngineHost.Reset();
+        EndRun();
         string shown = Play("Menu", "click Menu/TopPanel/Settings", "show Menu/Settings");
         Assert.Contains("MusicSlider slider=0.75", shown);
         Assert.Contains("SoundSlider slider=0.5", shown);
