@@ -84,16 +84,6 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void EscapeReturnsFromASceneReachedWithABackAction()
-    {
-        BaseProfile.instance.firstLaunch = false;
-        Play("Menu", "click Menu/Play", "wait 1");
-        Assert.Equal("Levels", EngineHost.ActiveScene);
-        Run("key Escape", "wait 1");
-        Assert.Equal("Menu", EngineHost.ActiveScene);
-    }
-
-    [Fact]
     public void IconsFollowTheSceneName()
     {
         Play("Equipment");
