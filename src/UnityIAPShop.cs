@@ -40,7 +40,6 @@ public class UnityIAPShop
         // The other products remove the ads.
         foreach (InAppButtonScript otherButton in otherButtons)
         {
-            if (otherButton == null) continue;
             removeAdsProduct = otherButton.productId;
             otherButton.button.onClick.AddListener(() => Buy(removeAdsProduct, RemoveAds));
         }
