@@ -89,11 +89,11 @@ public class ShopItemScript : MonoBehaviour
         buyButton.gameObject.SetActive(!isBought);
         boughtMark.SetActive(isBought);
 
-        // The item worn on its body part gets a disabled wear button and an outline; an Outline
-        // component is needed on this object.
+        // The item worn on its body part gets an outline, and its wear button takes it off; an
+        // Outline component is needed on this object.
         if (PlayerStickmanProfile.GetItemID(bodyPart).Equals(itemID))
         {
-            wearButton.interactable = false;
+            wearButton.interactable = true;
             outline.enabled = true;
         }
         else

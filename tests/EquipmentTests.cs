@@ -59,9 +59,9 @@ public class EquipmentTests : GameTest
         Assert.Contains("LeftHand image=back_bronze\n    Icon image=wooden_shield", slots);
         Assert.Contains("Head image=back_bronze\n    Icon image=cap", slots);
         Assert.Equal(new[] { "12 +2", "8 +3", "6 +1", "4 " }, new[] { Stat("Attack"), Stat("Defence"), Stat("Block"), Stat("Speed") });
-        // The sword's row is free to wear again, the knife's is marked worn.
-        Assert.True(Find<Button>(Grid + "sword/Bought/Wear").interactable);
-        Assert.False(Find<Button>(Grid + "knife/Bought/Wear").interactable);
+        // The knife's row is marked worn, the sword's is not.
+        Assert.False(Find<Outline>(Grid + "sword").enabled);
+        Assert.True(Find<Outline>(Grid + "knife").enabled);
     }
 
     [Fact]
@@ -69,16 +69,13 @@ public class EquipmentTests : GameTest
     {
         Worn(BodyPart.Head, "cap");
         Play("Equipment", "click Equipment/Slots/Head");
-        // The worn row's wear button is not interactable, so a click does nothing; its handler
-        // is what takes the item off.
-        Assert.Contains("nothing to click", Run("click " + Grid + "cap/Bought/Wear"));
-        Find<Button>(Grid + "cap/Bought/Wear").onClick.Invoke();
+        Run("click " + Grid + "cap/Bought/Wear");
 
         Assert.Equal("", PlayerStickmanProfile.HelmetId);
         Assert.False(Shown("Helmet"));
         Assert.Contains("Head image=empty_head\n    Icon image=cap (disabled)", Run("show Equipment/Slots").Replace("\r", ""));
         Assert.Equal("5 -1", Stat("Defence"));
-        Assert.True(Find<Button>(Grid + "cap/Bought/Wear").interactable);
+        Assert.False(Find<Outline>(Grid + "cap").enabled);
     }
 
     [Fact]
