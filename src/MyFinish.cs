@@ -28,8 +28,7 @@ public class MyFinish : MonoBehaviour
             PlayerStickmanProfile.AddGold(gold);
             PlayerStickmanProfile.AddCrystal(crystal);
             PlayerStickmanProfile.AddExpierence(expierence);
-            StickmanLevelManager.SetStars(level, stars);
-            StickmanLevelManager.SetPassedLevels(Mathf.Max(level, StickmanLevelManager.GetPassedLevels()));
+            LevelManager.instance.CompleteLevel(stars);
         }
         goldLabel.text = gold.ToString();
         crystalLabel.text = crystal.ToString();
