@@ -19,7 +19,16 @@ public class EnergyController : MonoBehaviour
     public event Action<int> OnChangeEnergyEvent;
     public event Action<bool> OnChangeTimerEnable;
     public event Action<int> OnChangeTimerIntValue;
-    public event Action<bool> OnInfinityEnergyEnabled;
+
+    /// <summary>
+    /// Raised for each view as it subscribes while energy is infinite (an unlocked build). The
+    /// build does not change while the game runs, so no handler is kept for later.
+    /// </summary>
+    public event Action<bool> OnInfinityEnergyEnabled
+    {
+        add { if (GetIsInfinityEnergy()) value(true); }
+        remove { }
+    }
 
     public bool timerLaunched { get; private set; }
 
@@ -116,11 +125,11 @@ public class EnergyController : MonoBehaviour
     }
 
     /// <summary>
-    /// Spends the energy of one level.
+    /// Spends the energy of one level, while there is energy to spend.
     /// </summary>
     public void SpendEnergy()
     {
-        if (!GetIsInfinityEnergy())
+        if (!GetIsInfinityEnergy() && energy > 0)
         {
             SetEnergy(energy - 1);
         }

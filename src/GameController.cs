@@ -38,7 +38,9 @@ public class GameController : MonoBehaviour
         }
         countDownPopup.onPanelClosed.AddListener(StartFight);
         Time.timeScale = 0;
-        countDownPopup.OpenPanel();
+        // Escape pauses the countdown as it pauses the fight.
+        countDownPopup.OpenPanel(false);
+        Main.AddBackAction(pauseAction);
     }
 
     void StartFight()
@@ -50,7 +52,6 @@ public class GameController : MonoBehaviour
         {
             enemy.isActive = true;
         }
-        Main.AddBackAction(pauseAction);
         if (BaseProfile.instance.needHint)
         {
             hintLabel.Show();

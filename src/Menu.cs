@@ -31,6 +31,8 @@ public class Menu : Main
     protected override void Start()
     {
         base.Start();
+        // The Menu is the first screen: nothing stands behind it.
+        CreateActionList();
 
         playButton.onClick.AddListener(() =>
         {

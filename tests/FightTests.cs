@@ -119,6 +119,17 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void EscapeInTheCountdownPausesItAndResumeLetsItFinish()
+    {
+        Play("Game", "wait 2", "key Escape", "wait 10");
+        Assert.True(Game.instance.pausePopup.isShowing);
+        Assert.True(GameController.instance.countDownPopup.isShowing);
+        Run("click Game/Pause/Resume", "wait 5");
+        Assert.False(GameController.instance.countDownPopup.isShowing);
+        Assert.True(GameController.isGameStarted);
+    }
+
+    [Fact]
     public void ASuperAttackSpinsAndEnds()
     {
         Fight(1);
@@ -177,7 +188,7 @@ public class FightTests : GameTest
     [Fact]
     public void PauseRestartsForEnergyAndGoesToTheMenu()
     {
-        Fight(1, "key Escape", "click Game/Pause/Restart", "wait 1");
+        Play("Game", "wait 2", "key Escape", "click Game/Pause/Restart", "wait 1");
         Assert.Equal("Game", EngineHost.ActiveScene);
         Assert.Equal(3, EnergyController.instance.GetEnergy());
         EnergyController.instance.AddEnergy(-3);

@@ -85,6 +85,24 @@ public class ProfileTests : GameTest
     }
 
     [Fact]
+    public void AnUnlockedBuildShowsInfiniteEnergy()
+    {
+        PlayerPrefs.SetInt("stickman_energy", 0);
+        AMConfigsParser.AMBuildParamsInside.unlock = true;
+        try
+        {
+            string shown = Play("Menu", "show " + Top + "Energy");
+            Assert.Contains("Point5 image=energy_point\n", shown.Replace("\r", ""));
+            Assert.Contains("Cross image=energy_cross alpha=0", shown);
+            Assert.DoesNotContain("Count", shown);
+        }
+        finally
+        {
+            AMConfigsParser.AMBuildParamsInside.unlock = false;
+        }
+    }
+
+    [Fact]
     public void EnergyComesBackForTimeClosedUpToMax()
     {
         PlayerPrefs.SetInt("stickman_energy", 1);

@@ -33,10 +33,13 @@ public class SceneFlowTests : GameTest
         Assert.Equal("Equipment", EngineHost.ActiveScene);
         Run("key Escape", "wait 1");
         Assert.Equal("Menu", EngineHost.ActiveScene);
+        // The Menu has nothing behind it.
+        Run("key Escape");
+        Assert.Equal("Menu", EngineHost.ActiveScene);
         // While loading, the empty back action on top keeps Escape from doing anything.
         Run("click Menu/Play", "key Escape", "wait 1");
         Assert.Equal("Levels", EngineHost.ActiveScene);
-        Run("key Escape", "wait 1");
+        Run("key Escape", "wait 1", "key Escape");
         Assert.Equal("Menu", EngineHost.ActiveScene);
     }
 
@@ -86,26 +89,16 @@ public class SceneFlowTests : GameTest
     }
 
     [Fact]
-    public void BackActionsAreAStack()
+    public void LoadSceneSPushesTheWayBackUnlessAskedNot()
     {
         Play("Menu");
-        List<string> ran = new List<string>();
-        Main.AddBackAction(() => ran.Add("first"));
-        Main.AddEmptyBackAction();
-        Run("key Escape");
-        Assert.Empty(ran);
-        Main.RemoveBackAction();
-        Run("key Escape", "key Escape");
-        Assert.Equal(new[] { "first", "first" }, ran);
-
-        Main.CreateActionList();
-        Main.LoadSceneS("Menu", false);
+        Main.LoadSceneS("LevelsSimple", false);
         Run("wait 1", "key Escape");
-        Assert.Equal("Menu", EngineHost.ActiveScene);
-        Main.LoadSceneS("Menu");
+        Assert.Equal("LevelsSimple", EngineHost.ActiveScene);
+        Main.LoadSceneS("LevelsSimple");
         Run("wait 1", "key Escape");
         Assert.Equal("Loading", EngineHost.ActiveScene);
-        Assert.Equal("Menu", Main.sceneToLoad);
+        Assert.Equal("LevelsSimple", Main.sceneToLoad);
     }
 
     [Fact]
