@@ -63,7 +63,7 @@ public class Host
                 }
                 EngineHost.Frame();
                 break;
-            case "drag":
+            case "drag" when words.Length > 1:
                 GameObject dragged = Find(words[1]);
                 GameObject drop = words.Length > 2 ? Find(words[2]) : null;
                 if (dragged != null)
@@ -72,7 +72,7 @@ public class Host
                 }
                 EngineHost.Frame();
                 break;
-            case "key":
+            case "key" when Array.TrueForAll(rest.Split('+'), k => Enum.TryParse(k.Trim(), true, out KeyCode _)):
                 KeyCode[] keys = Array.ConvertAll(rest.Split('+'), k => (KeyCode)Enum.Parse(typeof(KeyCode), k.Trim(), true));
                 foreach (KeyCode key in keys) EngineHost.KeyDown(key);
                 EngineHost.Frame();

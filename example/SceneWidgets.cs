@@ -8,7 +8,7 @@ public static partial class Scenes
     /// <summary>
     /// The stand-alone UI pieces, one each: UI slots (one holding Item, an empty one, a full one
     /// holding Item2, one taking only Item2), a sprite in a world slot beside an empty one, two
-    /// world buttons (SpriteSwap; Scale, disabled) and two key events (Space; any key). The
+    /// world buttons (SpriteSwap; Scale) and a disabled one, and two key events (Space; any key). The
     /// listeners print what they receive.
     /// </summary>
     public static void BuildWidgets()
@@ -39,7 +39,8 @@ public static partial class Scenes
         WorldButton swap = WidgetButton("SwapButton", root, WorldButton.Transition.SpriteSwap, -2);
         swap.pressedSprite = Sprite("pressed");
         swap.disabledSprite = Sprite("disabled");
-        WidgetButton("ScaleButton", root, WorldButton.Transition.Scale, 2).interactable = false;
+        WidgetButton("ScaleButton", root, WorldButton.Transition.Scale, 2);
+        WidgetButton("DisabledButton", root, WorldButton.Transition.Scale, 6).interactable = false;
 
         KeyboardKeyEvent space = Add<KeyboardKeyEvent>("SpaceKey", root);
         space.keyCode = KeyCode.Space;

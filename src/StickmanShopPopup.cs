@@ -48,10 +48,6 @@ public class StickmanShopPopup : PopupPanel
 
     public void Init()
     {
-        if (itemButtons != null)
-        {
-            return;
-        }
         instance = this;
         itemButtons = new Dictionary<string, ShopItemScript>();
         itemRows = new List<KeyValuePair<ItemType, DoubleItemScript>>();
@@ -131,7 +127,9 @@ public class StickmanShopPopup : PopupPanel
     {
         foreach (BoosterOfferInfo offer in offers)
         {
-            Instantiate(boosterPrefab, group).Init(offer.valueType, GetValueSprite(offer.valueType), offer.price, offer.count, offer.boosterType);
+            ShopBoosterScript booster = Instantiate(boosterPrefab, group);
+            booster.name = offer.valueType.ToString() + offer.count;
+            booster.Init(offer.valueType, GetValueSprite(offer.valueType), offer.price, offer.count, offer.boosterType);
         }
     }
 
@@ -139,7 +137,9 @@ public class StickmanShopPopup : PopupPanel
     {
         foreach (ResourcesOfferInfo offer in offers)
         {
-            Instantiate(resourcesPrefab, tab).Init(offer.valueType, GetValueSprite(offer.valueType), offer.price, offer.count, offer.resourceType);
+            ShopResourcesScript resource = Instantiate(resourcesPrefab, tab);
+            resource.name = offer.valueType.ToString() + offer.count;
+            resource.Init(offer.valueType, GetValueSprite(offer.valueType), offer.price, offer.count, offer.resourceType);
         }
     }
 

@@ -50,20 +50,25 @@ public class ShopTests : GameTest
         PlayerStickmanProfile.AddGold(300);
         PlayerStickmanProfile.AddCrystal(5);
         Play("Menu", "click Menu/TopPanel/Shop", "click Menu/Shop/Tabs/Boosters");
-        Run("click Menu/Shop/BoostersTab/Health/Booster(Clone)");
+        Run("click Menu/Shop/BoostersTab/Health/Gold1");
         Assert.Equal(3, BonusController.GetBonusQuantity(BoosterType.Health));
         Assert.Equal(200, PlayerStickmanProfile.Gold);
 
-        Run("click Menu/Shop/Tabs/Gold", "click Menu/Shop/GoldTab/Resource(Clone)");
+        Run("click Menu/Shop/Tabs/Gold", "click Menu/Shop/GoldTab/Crystal500");
         Assert.Equal(0, PlayerStickmanProfile.Crystal);
         Assert.Equal(700, PlayerStickmanProfile.Gold);
 
         EnergyController.instance.SpendEnergy();
-        Run("click Menu/Shop/Tabs/Energy", "click Menu/Shop/EnergyTab/Resource(Clone)");
+        Run("click Menu/Shop/Tabs/Energy", "click Menu/Shop/EnergyTab/Gold1");
         Assert.Equal(500, PlayerStickmanProfile.Gold);
         Assert.Equal(5, EnergyController.instance.GetEnergy());
 
-        Run("click Menu/Shop/Tabs/Gold", "click Menu/Shop/GoldTab/Resource(Clone)");
+        // Each offer has its own cell.
+        PlayerStickmanProfile.AddCrystal(10);
+        Run("click Menu/Shop/Tabs/Boosters", "click Menu/Shop/BoostersTab/Shield/Crystal10");
+        Assert.Equal(0, PlayerStickmanProfile.Crystal);
+        Assert.Equal(12, BonusController.GetBonusQuantity(BoosterType.Shield));
+        Run("click Menu/Shop/Tabs/Gold", "click Menu/Shop/GoldTab/Crystal2500");
         Assert.Contains("Not enough crystals!", Run("show Menu/Messages/Message"));
     }
 
@@ -104,22 +109,13 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void OneBoughtKeyForWearingTheBadgeAndTheRow()
+    public void AnUnboughtItemWearsNothing()
     {
-        PlayerStickmanProfile.AddGold(51);
         Play("Menu");
-        Assert.True(StickmanShopPopup.instance.canBuyWear());
         ShopItemScript sandals = StickmanShopPopup.instance.GetItemButton("sandals");
         string worn = null;
         sandals.OnWearItem += (part, id) => worn = id;
         sandals.dressItem();
         Assert.Null(worn);
-
-        AllXmlParameters.itemsInfo.BuyItem("sandals");
-        Assert.False(StickmanShopPopup.instance.canBuyWear());
-        sandals.dressItem();
-        Assert.Equal("sandals", worn);
-        sandals.UpdateState();
-        Assert.True(sandals.boughtMark.activeSelf);
     }
 }

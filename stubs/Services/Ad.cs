@@ -1,5 +1,5 @@
 // Stands in for the AMEvents ad network (AMEvents.Ad): banners are never disabled by the network,
-// interstitials show and close at once, a rewarded video is always ready and, when shown, plays
+// interstitials show and close at once (a line is logged for each), a rewarded video is always ready and, when shown, plays
 // through at once: Impression, Success, Closed.
 using System;
 
@@ -19,7 +19,7 @@ namespace AMEvents
 
         public static class Interstitial
         {
-            public static void Show() { }
+            public static void Show() => UnityEngine.Debug.Log("Ad.Interstitial.Show");
         }
 
         public static class RewardedVideo
