@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The game's strings, read once from the "strings" resource (one "key=value" a line). An unknown
@@ -27,18 +26,5 @@ public static class Localization
         }
         string text;
         return texts.TryGetValue(key, out text) ? text : key;
-    }
-}
-
-/// <summary>
-/// Writes the text of its key into the Text on its object.
-/// </summary>
-public class Localize : MonoBehaviour
-{
-    public string key;
-
-    public void LocalizeText()
-    {
-        GetComponent<Text>().text = Localization.GetText(key);
     }
 }

@@ -316,7 +316,7 @@ public class RagdollController : MonoBehaviour
 			_isRageMode = value;
 			foreach(var sr in sr_power)
 				sr.enabled = _isRageMode;
-			// Each activation restarts the rage countdown at rageTime (5 seconds), as the shield's.
+			// Each activation restarts the rage countdown at rageTime (5 seconds).
 			if(value)
 				currentRageTimer = rageTime;
 		}

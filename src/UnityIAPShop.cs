@@ -43,10 +43,7 @@ public class UnityIAPShop
             removeAdsProduct = otherButton.productId;
             otherButton.button.onClick.AddListener(() => Buy(removeAdsProduct, RemoveAds));
         }
-        if (restoreButton != null)
-        {
-            restoreButton.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(restoreButton.restore);
-        }
+        restoreButton.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(restoreButton.restore);
     }
 
     void Buy(string productId, System.Action onPaid)

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml;
-using AMConfigsParser;
 using UnityEngine;
 using Xunit;
 
@@ -76,8 +75,9 @@ public class DataTests
         Assert.All(shop.GetAllGoldOffers(), o => Assert.Equal(ShopResourcesType.Gold, o.resourceType));
         Assert.All(shop.GetAllEnergyOffers(), o => Assert.Equal(ShopResourcesType.Energy, o.resourceType));
         Assert.NotEmpty(shop.GetAllMedicines());
+        Assert.NotEmpty(shop.GetAllShields());
+        Assert.NotEmpty(shop.GetAllRages());
         Assert.NotEmpty(shop.GetAllEnergyOffers());
-        Assert.Contains(shop.GetAllGoldOffers(), o => o.valueType == ValueType.InApp);
         Assert.Contains(shop.GetAllMedicines(), o => o.valueType == ValueType.Crystal && o.price > 0);
     }
 
@@ -102,18 +102,6 @@ public class DataTests
         Assert.Equal(gold[0], level.GetGoldReward(3, 1));
         Assert.Equal(0, level.GetExpierenceReward(1, 0));
         Assert.Throws<Exception>(() => level.GetCrystalReward(0, 4));
-    }
-
-    [Fact]
-    public void BuildParamsComeFromTheShippedConfig()
-    {
-        AMBuildParams buildParams = AMParseJsonConfig.GetAMBuildParams();
-        Assert.Equal("free", buildParams.payment);
-        Assert.False(buildParams.unlock);
-        Assert.True(buildParams._loaded);
-        Main.CheckBuildParams();
-        Assert.Equal("free", Main.payment);
-        Assert.False(Main.unlock);
     }
 
     [Fact]

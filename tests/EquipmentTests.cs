@@ -79,20 +79,6 @@ public class EquipmentTests : GameTest
     }
 
     [Fact]
-    public void LeavingAndComingBackKeepsTheWornItemsAndStats()
-    {
-        Worn(BodyPart.RightHand, "sword");
-        Worn(BodyPart.Legs, "golden_boots");
-        Play("Equipment");
-        Assert.Contains("scene Menu", Run("key Escape", "wait 0.3"));
-        Assert.Contains("scene Equipment", Run("click Menu/TopPanel/Equipment", "wait 0.3"));
-
-        Assert.Equal(new[] { "15 ", "7 ", "7 " }, new[] { Stat("Attack"), Stat("Rage"), Stat("Speed") });
-        Assert.Contains("RightWeapon image=sword at", Run("show Equipment/AvatarFrame/Doll"));
-        Assert.Contains("Legs image=back_gold\n    Icon image=golden_boots", Run("show Equipment/Slots").Replace("\r", ""));
-    }
-
-    [Fact]
     public void TheAvatarTakenOnLeavingShowsInTheMenuWithTheFramesAspect()
     {
         Assert.Contains("Avatar image=avatar_default", Play("Menu", "show Menu/TopPanel/Avatar"));

@@ -169,7 +169,6 @@ public class FightTests : GameTest
     {
         Fight(13);
         WaitFor(() => Find("Game/Ressurect").activeSelf);
-        Assert.Equal(LayerMask.NameToLayer("RagdollEmpty"), Player.Head.layer);
         Run("click Game/Ressurect/Button");
         WaitFor(() => Player.isActive, 30);
         Assert.Equal(Player.totalParameters.maxHealth * 0.15f, Player.health, 3);

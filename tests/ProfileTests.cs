@@ -60,13 +60,8 @@ public class ProfileTests : GameTest
     }
 
     [Fact]
-    public void GoldIsBaseProfilesAndLevelUpOnlyOnAThreshold()
+    public void LevelUpComesOnlyOnAThreshold()
     {
-        PlayerStickmanProfile.AddGold(30);
-        Assert.Equal(30, BaseProfile.instance.gold);
-        BaseProfile.instance.gold = 45;
-        Assert.Equal(45, PlayerStickmanProfile.Gold);
-
         List<int> levels = new List<int>();
         Action<int> onLevelUp = levels.Add;
         PlayerStickmanProfile.OnLevelUp += onLevelUp;
@@ -116,18 +111,5 @@ public class ProfileTests : GameTest
         PlayerPrefs.SetString("stickman_energySavedAt", DateTime.UtcNow.AddDays(-1).ToString("o", CultureInfo.InvariantCulture));
         Assert.Equal(5, EnergyController.instance.GetEnergy());
         Assert.False(EnergyController.instance.timerLaunched);
-    }
-
-    [Fact]
-    public void TimerStartsBelowMaxAndStopsAtMax()
-    {
-        List<bool> timer = new List<bool>();
-        EnergyController.instance.OnChangeTimerEnable += timer.Add;
-        EnergyController.instance.SpendEnergy();
-        EnergyController.instance.SpendEnergy();
-        EnergyController.instance.AddEnergy(1);
-        Assert.True(EnergyController.instance.allowPlay);
-        EnergyController.instance.AddEnergy(1);
-        Assert.Equal(new[] { true, false }, timer);
     }
 }

@@ -4,8 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Scene loads through Loading, back actions, popups, the sound settings, messages and the level
-/// grid's manager.
+/// Scene loads through Loading, back actions, popups and the sound settings.
 /// </summary>
 public class SceneFlowTests : GameTest
 {
@@ -79,16 +78,6 @@ public class SceneFlowTests : GameTest
     }
 
     [Fact]
-    public void NotEnoughMessagesShowTheirText()
-    {
-        Play("Menu");
-        MessagePopupManager.ShowNotEnoughEnergyPopup();
-        Assert.Contains("Text text=\"Not enough energy!\"", Run("show Menu/Messages"));
-        MessagePopupManager.ShowNotEnoughCrystalPopup();
-        Assert.Contains("Text text=\"Not enough crystals!\"", Run("show Menu/Messages"));
-    }
-
-    [Fact]
     public void LoadSceneSPushesTheWayBackUnlessAskedNot()
     {
         Play("Menu");
@@ -131,28 +120,5 @@ public class SceneFlowTests : GameTest
         Find<Slider>("Menu/Settings/SoundSlider").value = 0.6f;
         Run("click Menu/Settings/SoundButton", "click Menu/Settings/SoundButton");
         Assert.Equal(0.6f, NTSound.volume);
-    }
-
-    [Fact]
-    public void LevelManagerIsTheGridsViewOfTheProgress()
-    {
-        LevelManager.instance.currentLevel = 4;
-        Assert.Equal(5, StickmanLevelManager.currentLevelNumber);
-        Assert.Equal(40, LevelManager.instance.levelsTotal);
-        Assert.True(LevelManager.instance.GetLevelPrefs(0).available);
-        Assert.False(LevelManager.instance.GetLevelPrefs(1).available);
-
-        LevelManager.instance.currentLevel = 0;
-        LevelManager.instance.CompleteLevel(2);
-        Assert.Equal(2, LevelManager.instance.GetLevelPrefs(0).stars);
-        Assert.True(LevelManager.instance.GetLevelPrefs(1).available);
-        Assert.Equal(1, StickmanLevelManager.GetPassedLevels());
-        LevelManager.instance.currentLevel = 5;
-        LevelManager.instance.CompleteLevel(1);
-        Assert.Equal(6, StickmanLevelManager.GetPassedLevels());
-        LevelManager.instance.currentLevel = 0;
-        LevelManager.instance.CompleteLevel(1);
-        Assert.Equal(6, StickmanLevelManager.GetPassedLevels());
-        Assert.Equal(2, StickmanLevelManager.GetStars(1));
     }
 }

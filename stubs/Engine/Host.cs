@@ -41,7 +41,7 @@ namespace UnityEngine
         }
 
         public static void KeyDown(KeyCode k) { Input.held.Add(k); Input.pressed.Add(k); }
-        public static void KeyUp(KeyCode k) { Input.held.Remove(k); Input.released.Add(k); }
+        public static void KeyUp(KeyCode k) { Input.held.Remove(k); }
         public static void PointerMove(Vector2 screenPos) => Input.pointer = screenPos;
         public static void PointerDown() => KeyDown(KeyCode.Mouse0);
         public static void PointerUp() => KeyUp(KeyCode.Mouse0);

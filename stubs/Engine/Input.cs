@@ -1,6 +1,6 @@
 // Stand-in for Unity's Input and KeyCode: key and mouse-button state comes from the host
 // (EngineHost.KeyDown/KeyUp/PointerDown/PointerUp/PointerMove); it is taken at the start of each
-// frame, and the Down/Up edges last exactly that frame (a press and release between two frames
+// frame, and the Down edges last exactly that frame (a press and release between two frames
 // still shows as down for one frame). Mouse buttons are KeyCode.Mouse0..Mouse2. mousePosition
 // follows the host's pointer at once.
 using System.Collections.Generic;
@@ -10,34 +10,29 @@ namespace UnityEngine
 {
     public static class Input
     {
-        internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
-        static HashSet<KeyCode> now = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
+        static HashSet<KeyCode> now = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         internal static Vector3 pointer;
 
         internal static void BeginFrame()
         {
             down = new HashSet<KeyCode>(pressed);
-            up = new HashSet<KeyCode>(released);
             now = new HashSet<KeyCode>(held.Concat(pressed));
             pressed.Clear();
-            released.Clear();
         }
 
         internal static void Reset()
         {
-            foreach (var s in new[] { held, pressed, released }) s.Clear();
-            now = new HashSet<KeyCode>(); down = new HashSet<KeyCode>(); up = new HashSet<KeyCode>();
+            foreach (var s in new[] { held, pressed }) s.Clear();
+            now = new HashSet<KeyCode>(); down = new HashSet<KeyCode>();
             pointer = Vector3.zero;
         }
 
         public static bool GetKey(KeyCode key) => now.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool anyKey => now.Count > 0;
         public static bool anyKeyDown => down.Count > 0;
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => pointer;
     }
 

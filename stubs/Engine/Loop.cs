@@ -1,7 +1,7 @@
 // Stand-in for Unity's player loop and object world: the live objects, message dispatch by
 // name (Awake, Start, Update, ...), the frame (Start, FixedUpdate steps, Update, Invoke,
 // coroutines, LateUpdate, end-of-frame Destroy and scene load), Time, Debug, coroutines and
-// yield instructions (YieldInstruction, Coroutine, WaitForSeconds).
+// yield instructions (YieldInstruction, Coroutine).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -238,7 +238,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.wait = y;
                 co.frame = frameCount;
-                if (y is WaitForSeconds w) co.until = time + w.seconds;
                 return;
             }
         }
@@ -249,7 +248,6 @@ namespace UnityEngine
             if (frameCount <= co.frame) return false;
             switch (co.wait)
             {
-                case WaitForSeconds _: return time >= co.until - 1e-5;
                 case Coroutine c: return c.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
@@ -265,27 +263,18 @@ namespace UnityEngine
         internal IEnumerator root;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
-        internal double until;
         internal int frame;
         internal bool done;
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     public static class Time
     {
         public static float time => (float)Engine.time;
         public static float deltaTime => Engine.inFixed ? Engine.fixedDeltaTime : Engine.deltaTime;
-        public static float unscaledTime => (float)Engine.unscaledTime;
         public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
         public static float realtimeSinceStartup => (float)Engine.unscaledTime;
         public static float fixedDeltaTime { get => Engine.fixedDeltaTime; set => Engine.fixedDeltaTime = value; }
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = Math.Max(0f, value); }
-        public static int frameCount => Engine.frameCount;
     }
 
     // Log output goes to standard error, so standard output stays the host's.

@@ -33,7 +33,6 @@ namespace UnityEngine
     {
         readonly byte[] data;
         internal TextAsset(byte[] data) { this.data = data; }
-        public byte[] bytes => data;
         public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
     }
 }

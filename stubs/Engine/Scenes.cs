@@ -5,7 +5,6 @@
 // at the end of the fourth.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
 
@@ -68,17 +67,14 @@ namespace UnityEngine
         public float progress { get; internal set; }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isPlaying => true;
-        // The folder of the PlayerPrefs file, which the host sets (EngineHost.PrefsFile).
-        public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(EngineHost.PrefsFile));
         public static void LoadLevel(string name) => SceneManager.LoadScene(name);
         public static AsyncOperation LoadLevelAsync(string name) => SceneManager.LoadSceneAsync(name);
-        public static void Quit() => Debug.Log("Application.Quit");
     }
 }
 

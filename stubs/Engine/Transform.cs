@@ -1,6 +1,7 @@
 // Stand-in for Unity's Transform and RectTransform: a parent/children tree with local
 // position, rotation (Quaternion) and scale; world values are composed through the parents.
-// A RectTransform adds the UI rectangle data (anchoredPosition = local x/y, sizeDelta, pivot).
+// A RectTransform adds the UI rectangle data (anchoredPosition = local x/y, sizeDelta; the pivot
+// stays at the centre).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +34,6 @@ namespace UnityEngine
         static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z));
 
         public Vector3 localPosition { get => _lp; set => _lp = value; }
-        public Quaternion localRotation { get => _lr; set => _lr = value; }
         public Vector3 localScale { get => _ls; set => _ls = value; }
         public Vector3 position
         {
@@ -73,7 +73,6 @@ namespace UnityEngine
         internal Vector2 _size = new Vector2(100, 100), _pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector2 sizeDelta { get => _size; set => _size = value; }
-        public Vector2 pivot { get => _pivot; set => _pivot = value; }
         public Rect rect => new Rect(-_pivot.x * _size.x, -_pivot.y * _size.y, _size.x, _size.y);
         // Bottom-left, top-left, top-right, bottom-right corners of rect in world space.
         public void GetWorldCorners(Vector3[] corners)

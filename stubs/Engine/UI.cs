@@ -21,7 +21,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
@@ -39,10 +38,9 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { ColorTint }
         public Transition transition { get; set; } = Transition.ColorTint;
         public bool interactable { get; set; } = true;
-        public Image image { get; set; }
 
         // Interactable, and no CanvasGroup above (or on) it turns interaction off.
         public virtual bool IsInteractable()
@@ -114,8 +112,6 @@ namespace UnityEngine.UI
             get => pos;
             set { if (value == pos) return; pos = value; onValueChanged.Invoke(value); }
         }
-        public float horizontalNormalizedPosition { get => pos.x; set => normalizedPosition = new Vector2(value, pos.y); }
-        public float verticalNormalizedPosition { get => pos.y; set => normalizedPosition = new Vector2(pos.x, value); }
     }
 
     public class GridLayoutGroup : UIBehaviour
@@ -125,7 +121,7 @@ namespace UnityEngine.UI
 
     public class AspectRatioFitter : UIBehaviour
     {
-        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
+        public enum AspectMode { WidthControlsHeight = 1 }
         public AspectMode aspectMode { get; set; }
         public float aspectRatio { get; set; } = 1f;
     }

@@ -10,11 +10,6 @@ namespace UnityEngine
     {
         static string[] names;
 
-        public int value;
-
-        public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-
         static string[] Names()
         {
             if (names != null) return names;

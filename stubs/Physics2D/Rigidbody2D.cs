@@ -1,14 +1,11 @@
-// Stands in for UnityEngine.Rigidbody2D and ForceMode2D: a plain body that moves by its velocity
+// Stands in for UnityEngine.Rigidbody2D: a plain body that moves by its velocity
 // each fixed step (no gravity, no collision response). Physics2D drives the steps.
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
         public float gravityScale { get; set; } = 1f;
         public float drag { get; set; }
         public bool isKinematic { get; set; }
@@ -23,11 +20,6 @@ namespace UnityEngine
         {
             get => transform.eulerAngles.z;
             set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); }
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
 
         internal void Step(float dt)

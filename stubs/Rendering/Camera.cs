@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.Camera and Screen: an orthographic camera mapping between screen
 // pixels (Screen.width x Screen.height, origin bottom left) and world units around its position.
-// Nothing is drawn: Render leaves the target texture as it was. The host sets the screen size.
+// Nothing is drawn: Render leaves the target texture as it was. The screen stays 1280 x 720.
 namespace UnityEngine
 {
     public static class Screen

@@ -10,9 +10,9 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGBA32, ARGB32 }
-    public enum RenderTextureFormat { Default, ARGB32 }
-    public enum RenderTextureReadWrite { Default, Linear, sRGB }
+    public enum TextureFormat { ARGB32 }
+    public enum RenderTextureFormat { ARGB32 }
+    public enum RenderTextureReadWrite { Linear }
 
     public class Texture : Object
     {

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 
 public enum LeanTweenType
 {
-    notUsed,
     linear,
     easeOutQuad,
     easeInOutQuart,
