@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static List<Coroutine> Coroutines = new List<Coroutine>();
         internal static List<PendingInvoke> Invokes = new List<PendingInvoke>();
-        static List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
+        static List<Object> doomed = new List<Object>();
         static long seq;
         internal static double time, unscaledTime, fixedAcc;
         internal static float deltaTime, unscaledDeltaTime, timeScale = 1f, fixedDeltaTime = 0.02f;
@@ -139,9 +139,10 @@ namespace UnityEngine
         {
             for (int guard = 0; guard < 100; guard++)
             {
-                var due = doomed.Where(d => d.Value <= time + 1e-5).ToList();
-                if (due.Count == 0) break;
-                foreach (var d in due) { doomed.Remove(d); DestroyNow(d.Key); }
+                if (doomed.Count == 0) break;
+                var due = doomed.ToList();
+                doomed.Clear();
+                foreach (var d in due) DestroyNow(d);
             }
             ScenesEndOfFrame();
         }
@@ -149,9 +150,9 @@ namespace UnityEngine
         // ---- destroy ----
         internal static void ClearDestroys() => doomed.Clear();
 
-        internal static void QueueDestroy(Object obj, float t)
+        internal static void QueueDestroy(Object obj)
         {
-            if (Object.Alive(obj)) doomed.Add(new KeyValuePair<Object, double>(obj, t > 0 ? time + t : double.MinValue));
+            if (Object.Alive(obj)) doomed.Add(obj);
         }
 
         static HashSet<Object> dying = new HashSet<Object>();
@@ -202,16 +203,16 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, root = routine };
+            var co = new Coroutine { owner = mb };
             co.stack.Push(routine);
             Coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour mb)
         {
-            foreach (var co in Coroutines) if (co.owner == (object)mb && (routine == null || co.root == routine)) co.done = true;
+            foreach (var co in Coroutines) if (co.owner == (object)mb) co.done = true;
         }
 
         // Runs the coroutine until it yields something to wait for (nested IEnumerators run inline).
@@ -260,7 +261,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int frame;

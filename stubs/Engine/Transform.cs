@@ -70,10 +70,10 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        internal Vector2 _size = new Vector2(100, 100), _pivot = new Vector2(0.5f, 0.5f);
+        internal Vector2 _size = new Vector2(100, 100);
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector2 sizeDelta { get => _size; set => _size = value; }
-        public Rect rect => new Rect(-_pivot.x * _size.x, -_pivot.y * _size.y, _size.x, _size.y);
+        public Rect rect => new Rect(-0.5f * _size.x, -0.5f * _size.y, _size.x, _size.y);
         // Bottom-left, top-left, top-right, bottom-right corners of rect in world space.
         public void GetWorldCorners(Vector3[] corners)
         {

@@ -1,6 +1,6 @@
 // Stands in for the AMEvents ad network (AMEvents.Ad): banners are never disabled by the network,
-// interstitials show and close at once (a line is logged for each), a rewarded video is always ready and, when shown, plays
-// through at once: Impression, Success, Closed.
+// interstitials show and close at once (a line is logged for each), a rewarded video is always
+// ready and, when shown, plays through at once: Impression, Success, Closed.
 using System;
 
 namespace AMEvents
