@@ -46,6 +46,11 @@ public class AIRagdollController : MonoBehaviour {
             yield return null;
         }
         PlayersHead = FightersController.instance.playerRagdollController.Head;
+        // The aim may hang on the player's head, so it is taken off before the player's ragdoll goes.
+        FightersController.instance.playerRagdollController.OnRagdollDestroyed += player => {
+            if (aimTrigger != null)
+                aimTrigger.transform.SetParent(null);
+        };
         isFound = true;
         // Also reached after the player disappears and reappears; the old strategy is kept then.
         if(currentStrategy == null)     //change strategy only if there's no current strategy
@@ -164,6 +169,12 @@ public class AIRagdollController : MonoBehaviour {
             }
         }
         return true;
+    }
+
+    private void OnDestroy() {
+        // The aim is a separate object, so it goes with this fighter.
+        if (aimTrigger != null)
+            Destroy(aimTrigger.gameObject);
     }
 
     private void OnTriggerEnter2D(Collider2D coll) {

@@ -32,6 +32,10 @@ public class CountDownPopup : MonoBehaviour
         for(int i = 0; i < startTick; i++)
         {
             countDownText[i].transform.localScale = Vector3.zero;
+            // An earlier countdown faded the label out, so it is shown again.
+            Color color = countDownText[i].color;
+            color.a = 1;
+            countDownText[i].color = color;
             // Ticks fire at (0.5 + i) * timeForTick; with the defaults 2 and 3 that is 1, 3 and 5
             // seconds, ignoring time scale so they run while paused.
             lEnd = LeanTween.delayedCall(countDownText[i].gameObject, (0.5f + i) * timeForTick, MakeTick).setIgnoreTimeScale(true);

@@ -25,9 +25,9 @@ public class EnergyLabel : MonoBehaviour {
 	
 	void UpdateEnergyHandler(int value)
 	{
-        // Zero or less hides the label, and a hidden object gets no Update calls, so only an
-        // energy event shows it again.
-        if (value > 0)
+        // Zero or less, or infinite energy, hides the label, and a hidden object gets no Update
+        // calls, so only an energy event shows it again.
+        if (value > 0 && !EnergyController.instance.GetIsInfinityEnergy())
         {
             gameObject.SetActive(true);
         }

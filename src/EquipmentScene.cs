@@ -35,8 +35,8 @@ public class EquipmentScene : StickmanMain
     {
         if (EnergyController.instance.allowPlay)
         {
-            // Starts the level after the highest passed one.
-            StickmanLevelManager.currentLevelNumber = StickmanLevelManager.GetPassedLevels() + 1;
+            // Starts the level after the highest passed one, or the last level once all are passed.
+            StickmanLevelManager.currentLevelNumber = Mathf.Min(StickmanLevelManager.GetPassedLevels() + 1, StickmanLevelManager.CountLevels());
             Main.LoadSceneS(gameScene, true);
         }
         else
@@ -169,11 +169,14 @@ public class EquipmentScene : StickmanMain
         Camera.main.Render();
         tex.ReadPixels(captureRect, 0, 0);
         tex.Apply();
-        // Reset so the main camera draws to the screen again.
+        // Reset so the main camera draws to the screen again; the render texture and the copy go
+        // once used.
+        Destroy(Camera.main.targetTexture);
         Camera.main.targetTexture = null;
         RenderTexture.active = null;
 
         SaveAvatar(tex);
+        Destroy(tex);
     }
 
     public static Texture2D GetAvatar()

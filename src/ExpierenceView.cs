@@ -31,10 +31,11 @@ public class ExpierenceView : MonoBehaviour
         int currentExp = PlayerStickmanProfile.currentExpierence;
         // Limits are set before the value so the slider does not clamp it to an old range.
         UpdateLevelHandler(PlayerStickmanProfile.PlayerLevel);
-        UpdateExpierenceValue(currentExp);
         stickmanLevel.text = PlayerStickmanProfile.PlayerLevel.ToString();
         UpdateProgressLimits(currentExp);
         expierenceProgressBar.value = currentExp;
+        // Last, so that level 10's full bar stands.
+        UpdateExpierenceValue(currentExp);
 
         PlayerStickmanProfile.OnLevelUp += UpdateLevelHandler;
         PlayerStickmanProfile.OnExpierenceChange += UpdateExpierenceValue;

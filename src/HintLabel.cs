@@ -23,8 +23,8 @@ public class HintLabel : MonoBehaviour {
         c.a = 1;
         thisText.color = c;
         
-        // Each Show starts a new Fade without stopping earlier ones, so overlapping coroutines may
-        // lower alpha together.
+        // An earlier Fade is stopped, so only the new one lowers alpha.
+        StopAllCoroutines();
         StartCoroutine(Fade());
     }
 

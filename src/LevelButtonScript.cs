@@ -40,11 +40,11 @@ public class LevelButtonScript : MonoBehaviour
     {
         set
         {
+            // Init comes first, so this works before Awake as well.
+            Init();
+
             //set button interactable
             levelButton.interactable = value;
-            // Init runs after the interactable write, so that write uses whatever levelButton
-            // already holds; the sprite and colour writes below need Init's references.
-            Init();
 
             //set sprite state
             if (value)

@@ -34,8 +34,9 @@ public class LevelsPathController : MonoBehaviour
     {
         if (EnergyController.instance.allowPlay)
         {
-            // Starts the level after the last one passed, for example 5 passed gives level 6.
-            StickmanLevelManager.currentLevelNumber = StickmanLevelManager.GetPassedLevels() + 1;
+            // Starts the level after the last one passed, for example 5 passed gives level 6; once
+            // all are passed, the last level.
+            StickmanLevelManager.currentLevelNumber = Mathf.Min(StickmanLevelManager.GetPassedLevels() + 1, StickmanLevelManager.CountLevels());
             Main.LoadSceneS("Game", true);
         }
         else

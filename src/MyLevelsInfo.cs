@@ -115,9 +115,12 @@ public class MyLevelsInfo : XmlInfo
         {
             return null;
         }
-        // Takes off ten levels for each earlier theme, e.g. level 23 in theme 3 becomes position 3
-        // within that theme.
-        levelNumber -= (theme - 1) * 10;
+        // Takes off the levels of each earlier theme, e.g. with themes of 10 and 8 levels, level
+        // 14 becomes position 4 within theme 2.
+        for (int i = 0; i < theme - 1; i++)
+        {
+            levelNumber -= themes[i].Count;
+        }
         return new LevelInfo(themes[theme - 1][levelNumber - 1]);
     }
 

@@ -93,8 +93,10 @@ public class NTSound : MonoBehaviour {
 
 	void OnDestroy ()
 	{
-		// Removes by name, which can unregister a different object that shares the same name.
-		dictionary.Remove(gameObject.name);
+		// Only the object registered under the name takes it off; a duplicate never held it.
+		NTSound registered;
+		if (dictionary.TryGetValue(gameObject.name, out registered) && registered == this)
+			dictionary.Remove(gameObject.name);
 	}
 
 	public static void PauseAllLoops ()

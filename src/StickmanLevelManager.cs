@@ -26,9 +26,10 @@ public static class StickmanLevelManager {
 			_currentLevelNumber = number;
 		}
 		get{
-			// An unset or invalid number falls back to the first level not yet passed.
+			// An unset or invalid number falls back to the first level not yet passed, or to the
+			// last level once all are passed.
 			if (_currentLevelNumber < 1 || _currentLevelNumber > myLevelsInfo.CountLevels ()) {
-				_currentLevelNumber = GetPassedLevels() + 1;
+				_currentLevelNumber = Mathf.Min(GetPassedLevels() + 1, myLevelsInfo.CountLevels ());
 			}
 			return _currentLevelNumber;
 		}

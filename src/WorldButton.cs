@@ -76,7 +76,8 @@ public class WorldButton : MonoBehaviour, IPointerDownHandler, IPointerClickHand
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (interactable)
+        // Only a press not yet ended by leaving the button is clicked.
+        if (interactable && pressed)
             ButtonClick();
     }
 

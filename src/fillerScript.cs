@@ -27,9 +27,11 @@ public class fillerScript : MonoBehaviour {
         }
 
         Rect uvpos = new Rect(0, 0, fillWidth, Mathf.Max(0, (innervalue * fillHeight)));
-        // Creates a new sprite on every call. The pivot y of 0.5/innervalue keeps the bar's
-        // position fixed as its height changes.
-        fill.sprite = Sprite.Create(fill.sprite.texture, uvpos, new Vector2(0.5f, innervalue > 0 ? 0.5f/innervalue : 0));
+        // Creates a new sprite on every call and destroys the one it replaces. The pivot y of
+        // 0.5/innervalue keeps the bar's position fixed as its height changes.
+        Sprite oldSprite = fill.sprite;
+        fill.sprite = Sprite.Create(oldSprite.texture, uvpos, new Vector2(0.5f, innervalue > 0 ? 0.5f/innervalue : 0));
+        Destroy(oldSprite);
     }
 
     void Start() {

@@ -108,6 +108,11 @@ public class EquipmentTests : GameTest
         Assert.Contains("scene Loading", Run("click Equipment/Play"));
         Assert.Equal("Game", Main.sceneToLoad);
         Assert.Equal(3, StickmanLevelManager.currentLevelNumber);
+
+        // Once every level is passed, Play gives the last one again.
+        StickmanLevelManager.SetPassedLevels(StickmanLevelManager.CountLevels());
+        Play("Equipment", "click Equipment/Play");
+        Assert.Equal(StickmanLevelManager.CountLevels(), StickmanLevelManager.currentLevelNumber);
     }
 
     [Fact]

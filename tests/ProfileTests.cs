@@ -90,6 +90,8 @@ public class ProfileTests : GameTest
             Assert.Contains("Point5 image=energy_point\n", shown.Replace("\r", ""));
             Assert.Contains("Cross image=energy_cross alpha=0", shown);
             Assert.DoesNotContain("Count", shown);
+            EnergyController.instance.AddEnergy(3);
+            Assert.DoesNotContain("Count", Run("wait 1", "show " + Top + "Energy"));
         }
         finally
         {

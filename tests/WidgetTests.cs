@@ -97,7 +97,9 @@ public class WidgetTests : GameTest, IDisposable
         WorldButton swap = Find<WorldButton>("Widgets/SwapButton");
         swap.OnPointerDown(null);
         swap.OnPointerExit(null);
-        Assert.Contains("click SwapButton sprite normal", output.ToString());
+        // Back over the button, the release clicks no more.
+        swap.OnPointerClick(null);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(output.ToString(), "click SwapButton"));
         swap.interactable = false;
         Assert.Equal("disabled", swap.spriteRenderer.sprite.name);
         swap.interactable = true;
