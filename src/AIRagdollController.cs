@@ -71,11 +71,11 @@ public class AIRagdollController : MonoBehaviour {
         // Roulette selection: subtract weights in order until the remainder drops to the
         // threshold. With weights 1,1,1,0.3 and a roll of 2.5, the index stops at 2 (attack).
         float weight = Random.Range(0f, totalWeight);
-        int currentStrategy = 0;
+        int strategyIndex = 0;
         do {
-            weight -= strategiesCurrentWeight[currentStrategy++];
+            weight -= strategiesCurrentWeight[strategyIndex++];
         } while (weight > 0.001f);
-        nextStrategy = currentStrategy - 1;
+        nextStrategy = strategyIndex - 1;
 
         switch (nextStrategy) {
             case 0:
@@ -87,16 +87,16 @@ public class AIRagdollController : MonoBehaviour {
                 this.currentStrategy = new DefenceStrategy(currentMoveScript, currentController.totalParameters.maxSpeed, aimTrigger.transform, Random.Range(2f, 5f));
                 // Retreat aims at the quadrant opposite the player, 20% inside the arena edges. In
                 // a 10-wide arena at x 0..10 with the player at x 3, the aim x is 8.
-                Vector2 lt = PlayersHead.transform.position;
+                Vector2 playerPosition = PlayersHead.transform.position;
                 Vector2 newAim = Vector2.zero;
 
                 Rect arena = GameController.instance.playingArena;
-                if(lt.x < arena.center.x) {
+                if(playerPosition.x < arena.center.x) {
                     newAim.x = arena.xMax - arena.width * 0.2f;
                 } else {
                     newAim.x = arena.xMin + arena.width * 0.2f;
                 }
-                if(lt.y<arena.center.y) {
+                if(playerPosition.y<arena.center.y) {
                     newAim.y = arena.yMax - arena.height * 0.2f;
                 } else {
                     newAim.y = arena.yMin + arena.height * 0.2f;

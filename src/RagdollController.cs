@@ -392,8 +392,8 @@ public class RagdollController : MonoBehaviour
 			// The fill fraction is damage over maxHealth, for example 30 / 120 gives 0.25; fillers
 			// are found in Start, so this setter must not run before Start.
 			float fill = damage / totalParameters.maxHealth;
-			foreach(fillerScript my in fillers){
-				my.UpdateFill(fill);
+			foreach(fillerScript filler in fillers){
+				filler.UpdateFill(fill);
 			}
 		}
 	}

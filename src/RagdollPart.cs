@@ -1,13 +1,13 @@
 using UnityEngine;
 
 public class RagdollPart : MonoBehaviour {
-	public RagdollController thisParameters;
+	public RagdollController ragdollController;
 
 	private SpriteRenderer[] destroyRenderers;
 
 	void Start(){
 		// The controller is expected on the direct parent object.
-		thisParameters = transform.parent.GetComponent<RagdollController>();
+		ragdollController = transform.parent.GetComponent<RagdollController>();
 	}
 
 	/// <summary>

@@ -27,7 +27,7 @@ public class ShopItemScript : MonoBehaviour
     UnityAction buyButtonCallback;
 
     // Use this for initialization 
-	public void Init (string itemID, int price, ItemType itemType_,  Sprite itemClassSprite, Sprite valueTypeSprite, Sprite itemIcon, UnityAction buttonClickCallback) {
+	public void Init (string itemID, int price, ItemType itemType,  Sprite itemClassSprite, Sprite valueTypeSprite, Sprite itemIcon, UnityAction buttonClickCallback) {
         //картинка обьекта
         iconBack.sprite = itemClassSprite;
         this.itemID = itemID;
@@ -48,11 +48,11 @@ public class ShopItemScript : MonoBehaviour
         outline = gameObject.GetComponent<Outline>();
 
         // Other item types leave bodyPart at its default value.
-        if (itemType_ == ItemType.Helmet) { bodyPart = BodyPart.Head; }
-        else if (itemType_ == ItemType.Chestguard) { bodyPart = BodyPart.Chest; }
-        else if (itemType_ == ItemType.Boots) { bodyPart = BodyPart.Legs; }
-        else if (itemType_ == ItemType.Weapon) { bodyPart = BodyPart.RightHand; }
-        else if (itemType_ == ItemType.Shield) { bodyPart = BodyPart.LeftHand; }
+        if (itemType == ItemType.Helmet) { bodyPart = BodyPart.Head; }
+        else if (itemType == ItemType.Chestguard) { bodyPart = BodyPart.Chest; }
+        else if (itemType == ItemType.Boots) { bodyPart = BodyPart.Legs; }
+        else if (itemType == ItemType.Weapon) { bodyPart = BodyPart.RightHand; }
+        else if (itemType == ItemType.Shield) { bodyPart = BodyPart.LeftHand; }
 
         wearButton.onClick.AddListener(
             () =>
@@ -77,8 +77,8 @@ public class ShopItemScript : MonoBehaviour
     {
         // Only items that ItemsInfo.BuyItem recorded as bought can be worn.
         if (!AllXmlParameters.itemsInfo.GetItemParameters(this.itemID).isBought) return;
-        string itemID = PlayerStickmanProfile.GetItemID(bodyPart).Equals(this.itemID) ? string.Empty : this.itemID;
-        if (OnWearItem != null) OnWearItem(bodyPart, itemID);
+        string wearItemID = PlayerStickmanProfile.GetItemID(bodyPart).Equals(this.itemID) ? string.Empty : this.itemID;
+        if (OnWearItem != null) OnWearItem(bodyPart, wearItemID);
     }
 
     public void UpdateState()

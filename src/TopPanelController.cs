@@ -217,7 +217,7 @@ public class TopPanelController : MonoBehaviour {
         PlayerStickmanProfile.OnCrystalChanged += PlayerStickmanProfile_OnCrystalChanged;
 		// The shop and settings popups may not exist yet, so their listeners are attached by a
 		// coroutine.
-		StartCoroutine (aaa());
+		StartCoroutine (AddPopupListeners());
 	}
 
     void PlayerStickmanProfile_OnGoldChanged(int obj) {
@@ -257,7 +257,7 @@ public class TopPanelController : MonoBehaviour {
         return false;
     }
 
-	IEnumerator aaa(){
+	IEnumerator AddPopupListeners(){
 		// Waits one frame at a time until both popups exist, with no time limit.
 		while (StickmanShopPopup.instance == null || StickmanMain.instance.settingsPopup == null) {
 			yield return null;
