@@ -104,7 +104,7 @@ public class AIRagdollController : MonoBehaviour {
 
                 // If the retreat point overlaps this fighter's own collider, it would trigger
                 // immediately, so a random point is used instead.
-                if (!CheckNewAimCorrectly((Vector3)newAim)) {
+                if (!CheckNewAimCorrectly(newAim)) {
                     SetRandomAim();
                 } else {
                     aimTrigger.transform.SetParent(null);

@@ -49,7 +49,7 @@ public class CountDownPopup : MonoBehaviour
 
     void MakeTick(object obj)
     {
-        object[] data = (object[])obj as object[];
+        object[] data = (object[])obj;
         var go = (GameObject)data[0];
         var callback = (System.Action)data[1];
         var ld = LeanTween.scale(go, Vector3.one, 0.5f).setIgnoreTimeScale(true).setEase(LeanTweenType.easeOutBack);

@@ -51,10 +51,10 @@ public class EquipmentScene : StickmanMain
         sceneToLoadOnEntry = Main.sceneToLoad;
         // Fresh back-action list for this scene; Back returns to LastSceneName.
         Main.CreateActionList();
-        Main.AddBackAction(new Action(() =>
+        Main.AddBackAction(() =>
         {
             Main.LoadSceneS(LastSceneName, false);
-        }));
+        });
 
         baseStickmanParameters = AllXmlParameters.baseParametersInfo.GetBaseParameters(PlayerStickmanProfile.PlayerLevel).baseParameters;
         UpdateNewParameters();

@@ -26,7 +26,7 @@ public class MyGame : Game {
 
         score = 0;
 
-        ((Component)pausePopup).GetComponent<PopupPanel>().onOpenPanel.AddListener(() =>
+        pausePopup.GetComponent<PopupPanel>().onOpenPanel.AddListener(() =>
         {
             if (!GameController.isGameStarted)
             {
@@ -40,7 +40,7 @@ public class MyGame : Game {
             }
         });
 
-        ((Component)pausePopup).GetComponent<PopupPanel>().onPanelClosed.AddListener(() =>
+        pausePopup.GetComponent<PopupPanel>().onPanelClosed.AddListener(() =>
         {
             // On close, a countdown still in progress resumes its tweens; once the game has
             // started, normal time speed is restored instead.
@@ -59,7 +59,7 @@ public class MyGame : Game {
             }
         });
 
-        ((Component)shopPopup).GetComponent<PopupPanel>().onOpenPanel.AddListener(() =>
+        shopPopup.GetComponent<PopupPanel>().onOpenPanel.AddListener(() =>
         {
             // Opening the shop pauses the game.
             InvokePause(0);
@@ -126,7 +126,7 @@ public class MyGame : Game {
             return;
         }
 
-        ((Component)finishPopup).GetComponent<MyFinish>().ShowFinish(stars);
+        finishPopup.GetComponent<MyFinish>().ShowFinish(stars);
 
         GameVaraibles.instance.FistSound.Stop();
         GameVaraibles.instance.FootSound.Stop();
