@@ -159,7 +159,6 @@ public class AIRagdollController : MonoBehaviour {
     }
 
     private bool CheckNewAimCorrectly(Vector3 newAim) {
-        Collider2D col = GetComponent<Collider2D>();
         // A zero-direction box cast returns only colliders overlapping the box at its starting
         // position.
         RaycastHit2D[] hits = Physics2D.BoxCastAll(newAim, aimTrigger.size, 0f, Vector2.zero);

@@ -23,9 +23,7 @@ public class BaseProfile {
 	public bool firstLaunch {
 		get {
 			// Defaults to true without writing the key, unlike the other getters.
-			bool value = PlayerPrefs.GetInt("firstLaunch", 1) == 1;
-			
-			return value;
+			return PlayerPrefs.GetInt("firstLaunch", 1) == 1;
 		}
 		
 		set {
@@ -43,9 +41,7 @@ public class BaseProfile {
 				save();
 			}
 			
-			int value = PlayerPrefs.GetInt("score");
-
-            return value;
+			return PlayerPrefs.GetInt("score");
 		}
 		
 		set {
@@ -64,9 +60,7 @@ public class BaseProfile {
                 save();
             }
 
-            int value = PlayerPrefs.GetInt("highscore");
-
-            return value;
+            return PlayerPrefs.GetInt("highscore");
         }
 
         set
@@ -83,9 +77,7 @@ public class BaseProfile {
 			save();
 		}
 		
-		int value = PlayerPrefs.GetInt("score" + id);
-		
-		return value;
+		return PlayerPrefs.GetInt("score" + id);
 	}
 	
 	public void setScore (int id, int value) {
@@ -103,9 +95,7 @@ public class BaseProfile {
 				save();
 			}
 			
-			bool value = PlayerPrefs.GetInt("needHint") == 1;
-			
-			return value;
+			return PlayerPrefs.GetInt("needHint") == 1;
 		}
 		
 		set {
@@ -125,9 +115,7 @@ public class BaseProfile {
 				save();
 			}
 			
-			int value = PlayerPrefs.GetInt("gold");
-			
-			return value;
+			return PlayerPrefs.GetInt("gold");
 		}
 		
 		set {
@@ -144,9 +132,7 @@ public class BaseProfile {
 				save();
 			}
 			
-			int value = PlayerPrefs.GetInt("difficulty");
-			
-			return value;
+			return PlayerPrefs.GetInt("difficulty");
 		}
 		
 		set {

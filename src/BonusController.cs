@@ -52,8 +52,7 @@ public class BonusController : MonoBehaviour
     {
         var key = GetKeyByType(type);
         // A player who has never bought a booster starts with 2 of each type.
-        int num = PlayerPrefs.GetInt(key, 2);
-        return num;
+        return PlayerPrefs.GetInt(key, 2);
     }
 
     public static int AddBonus(BoosterType type, int value)

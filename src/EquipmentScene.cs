@@ -148,7 +148,6 @@ public class EquipmentScene : StickmanMain
 
     void MakeAvatar(Camera camera, RectTransform rect)
     {
-        Rect r = rect.rect;
         Vector3[] corners = new Vector3[4];
         rect.GetWorldCorners(corners);
         // Reducing the corners to min and max gives an axis-aligned box whatever the frame's

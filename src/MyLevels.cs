@@ -125,8 +125,7 @@ public class MyLevels : StickmanMain
 
     int CheckButtons(int ThemeNumber)
     {
-        int resultation = 0;
-        return resultation;
+        return 0;
     }
 
     public void SelectLevel(int value)
